@@ -34,7 +34,13 @@ public class Coal : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Lit coal is a trigger, so coal touching it gets trigger contacts: it catches fire too.
+	/// </summary>
 	void OnTriggerStay2D(Collider2D col){
+		if (col.gameObject.layer == GC.coal) {
+			onFire = true;
+		}
 	}
 
 	/// <summary>
