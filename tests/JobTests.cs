@@ -197,6 +197,7 @@ public class JobTests : Support {
 		Get<inimigoBase1> ("Enemy2").vida = 1;
 		Hit ("Enemy2");
 		Assert.Null (Find ("BulletH(Clone)"));
+		Assert.NotNull (Find ("HitMarker(Clone)"));
 		Assert.Equal (0, Get<Animator> ("Enemy2").GetInteger ("hp"));
 		Do ("frames 38");
 		Assert.NotNull (Find ("Enemy2"));
