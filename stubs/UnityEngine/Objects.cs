@@ -193,17 +193,18 @@ namespace UnityEngine {
 		public static void Frame (float deltaTime) {
 			Time.deltaTime = deltaTime;
 			time += deltaTime;
-			var waiting = routines.ToList ();
+			var waiting = routines;
+			routines = new List<Routine> ();
 			foreach (var b in Behaviours ().Where (b => !b.started)) {
 				b.started = true;
 				Safe (() => b.Call ("Start", null));
 			}
 			foreach (var c in contacts.ToList ()) Send (c);
 			foreach (var b in Behaviours ().Where (b => b.started && b.gameObject.activeInHierarchy)) Safe (() => b.Call ("Update", null));
-			foreach (var r in waiting) {
-				routines.Remove (r);
-				if (!r.owner.gameObject.destroyed && (r.wait -= deltaTime) > 0) routines.Add (r);
-				else if (!r.owner.gameObject.destroyed) Step (r);
+			// Routines started in this frame wait for the next one; after it the newest come first.
+			foreach (var r in waiting.Where (r => !r.owner.gameObject.destroyed)) {
+				if ((r.wait -= deltaTime) > 0) routines.Add (r);
+				else Step (r);
 			}
 			foreach (var d in destroys.Where (d => d.due <= time).ToList ()) {
 				destroys.Remove (d);
