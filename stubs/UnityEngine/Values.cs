@@ -73,6 +73,7 @@ namespace UnityEngine {
 		}
 
 		public static Quaternion identity => new Quaternion (0, 0, 0, 1);
+		public override string ToString () => string.Format (CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###}, {3:0.###})", x, y, z, w);
 	}
 
 	public struct Color {
