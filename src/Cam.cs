@@ -55,6 +55,9 @@ public class Cam : MonoBehaviour {
 				rotacaoOriginal.z + Random.Range (-tremerFator, tremerFator) * 0.2f, 
 				rotacaoOriginal.w + Random.Range (-tremerFator, tremerFator) * 0.2f);
 			tremerFator -= tremerVelocidade;
+			if (tremerFator <= 0) {
+				transform.rotation = rotacaoOriginal;
+			}
 		}
 	}
 

@@ -11,6 +11,8 @@ public class Fade : MonoBehaviour {
 
 	public Text start;
 
+	private bool pulsing;
+
 	// Use this for initialization
 	void Start () {
 		sprite = GetComponentInChildren<SpriteRenderer> ();
@@ -28,7 +30,8 @@ public class Fade : MonoBehaviour {
 	}
 		
 	void Update () {
-		if (SceneManager.GetActiveScene ().name.Equals ("Title")) {
+		if (!pulsing && SceneManager.GetActiveScene ().name.Equals ("Title")) {
+			pulsing = true;
 			StartCoroutine ("fadeText");
 		}
 	}

@@ -65,7 +65,7 @@ public class Player : MonoBehaviour {
 	}
 
 	void LifeCheck(){
-		if (life <= 0) {
+		if (life <= 0 && !GC.dead) {
 			anim.SetBool ("death", true);
 			Gc.StartCoroutine ("respw");
 			GC.dead = true;
@@ -100,8 +100,8 @@ public class Player : MonoBehaviour {
 			life = GC.lifeMax;
 		}
 
-		if (transform.localScale.x > originalScale.x) {
-			transform.localScale = originalScale;
+		if (Mathf.Abs (transform.localScale.x) > originalScale.x) {
+			transform.localScale = new Vector3 (Mathf.Sign (transform.localScale.x) * originalScale.x, originalScale.y, originalScale.z);
 		}
 	}
 

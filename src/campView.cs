@@ -80,7 +80,7 @@ public class campView : MonoBehaviour {
 				}
 				timerShoot = 0;
 			}
-			StartCoroutine (shooter);
+			StartCoroutine (AtacAnin ());
 		}
 
 		// Tier 3 dashes every 3 s toward a position locked once at the start of the dash. It moves

@@ -74,7 +74,7 @@ public class inimigoBase1 : MonoBehaviour
 		scaleX = scaleX * -1;
 		speedX = speedX * -1;
 		// TspeedX remembers the turned speed so move restores the new direction after stop.
-		TspeedX = speedX;
+		TspeedX = TspeedX * -1;
 	}
 	public void stop()
 	{

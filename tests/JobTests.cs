@@ -137,6 +137,8 @@ public class JobTests : Support {
 		Assert.Equal (new Vector3 (1, 1, 1), Scale ("Player"));
 		Assert.False (Anim ("Player", "death"));
 		Assert.True (GC.dead);
+		Do ("move Player 0 -1", "frames 1");
+		Assert.Equal (new Vector3 (0, -1, 0), Position ("Player"));
 		Do ("frames 240");
 		Assert.False (GC.dead);
 		Assert.Equal (2.5f, Velocity ("Player").x);
@@ -160,6 +162,9 @@ public class JobTests : Support {
 		Assert.Equal (7, Hero.life);
 		Assert.Equal (new Vector3 (1, 1, 1), Scale ("Player"));
 		Assert.Null (Find ("Pickup"));
+		Fresh ();
+		Do ("hold Horizontal -1", "press Fire1", "frames 1", "touch Player Pickup", "frames 2");
+		Assert.Equal (new Vector3 (-1, 1, 1), Scale ("Player"));
 	}
 
 	[Fact]
@@ -216,7 +221,8 @@ public class JobTests : Support {
 		Assert.Single (Host.Live.FindAll (o => o.name == "Gelo(Clone)"));
 		Do ("frames 3");
 		Assert.Equal (2, Host.Live.FindAll (o => o.name == "Gelo(Clone)").Count);
-		Do ("move Player -15 0", "frames 1");
+		Do ("touch Enemy2Front RightWall", "frames 1", "move Player -15 0", "frames 1");
+		Assert.Equal (-2, Get<inimigoBase1> ("Enemy2").speedX);
 		Assert.Equal (new Vector3 (-19.8f, 0, 0), Position ("Enemy3"));
 		Do ("move Player -24 0", "frames 30");
 		Assert.Equal (new Vector3 (-15, 0, 0), Position ("Enemy3"));

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: vectors, rotations, colours and random numbers.
+// Stand-in for the Unity engine: vectors, rotations, colours, random numbers and maths.
 using System;
 using System.Globalization;
 
@@ -103,5 +103,11 @@ namespace UnityEngine {
 				return v;
 			}
 		}
+	}
+
+	public static class Mathf {
+		public static float Abs (float f) => Math.Abs (f);
+
+		public static float Sign (float f) => f >= 0 ? 1 : -1;
 	}
 }
