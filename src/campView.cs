@@ -25,7 +25,7 @@ public class campView : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		poss = GetComponent<Transform> () as Transform;
+		poss = GetComponent<Transform> ();
 		corpo = GetComponent<Rigidbody2D> ();
 		anim = GetComponent <Animator> ();
 		// The signs of these scale values are swapped later to turn the enemy toward the player.
@@ -34,8 +34,8 @@ public class campView : MonoBehaviour {
 		scY = poss.localScale.y;
 		scZ = poss.localScale.z;
 		Player = GameObject.FindGameObjectWithTag ("Player");
-		PPoss = Player.GetComponent<Transform> () as Transform;
-		iniB1S = GetComponentInParent <inimigoBase1> () as inimigoBase1;
+		PPoss = Player.GetComponent<Transform> ();
+		iniB1S = GetComponentInParent <inimigoBase1> ();
 		timerShoot = 3;
 		shooter = AtacAnin ();
 	}
@@ -45,7 +45,7 @@ public class campView : MonoBehaviour {
 		// Re-finds the player if the cached reference has become null.
 		if (Player == null) {
 			Player = GameObject.FindGameObjectWithTag ("Player");
-			PPoss = Player.GetComponent<Transform> () as Transform;
+			PPoss = Player.GetComponent<Transform> ();
 		}
 
 		// The player counts as seen within distView only if every collider on the line is tagged
