@@ -17,7 +17,6 @@ public class campView : MonoBehaviour {
 	private Animator anim;
 	private Vector3 vecNull;
 	private Vector3 possPlay;
-	private IEnumerator shooter;
 	private float scX;
 	private float nscX;
 	private float scY;
@@ -37,7 +36,6 @@ public class campView : MonoBehaviour {
 		PPoss = Player.GetComponent<Transform> ();
 		iniB1S = GetComponentInParent <inimigoBase1> ();
 		timerShoot = 3;
-		shooter = AtacAnin ();
 	}
 	
 	// Update is called once per frame
